@@ -80,12 +80,10 @@ namespace VersionPopup
             string dir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
             // Lower-cases the whole directory, then strips this relative folder so the file is
             // looked for higher in the tree. The match is case-sensitive on a lowered string, and
-            // no separator is added before "version.txt", so this only works when the folder text
-            // is followed by its trailing separator. For example,
+            // "version.txt" is joined to what is left with a separator. For example,
             // "C:\Config\Organization-Civil\Peltelin\MdlApps\" becomes "c:\config\version.txt". If
-            // the folder text is absent, the result is the install directory name with
-            // "version.txt" appended directly.
-            string path = dir.ToLower().Replace(@"organization-civil\peltelin\mdlapps", string.Empty)+"version.txt";
+            // the folder text is absent, the file is looked for in the install directory itself.
+            string path = System.IO.Path.Combine(dir.ToLower().Replace(@"organization-civil\peltelin\mdlapps", string.Empty), "version.txt");
 
             // Read the contents of version.txt into a string  
             string version = System.IO.File.ReadAllText(path);

@@ -7,16 +7,23 @@ using Xunit;
 
 public class KeyinTests
     {
-    /// <summary> Loads the add-in as installed, types the key-in, reads and closes the box it shows. </summary>
     [Fact]
     public void DialogKeyinShowsVersionText()
         {
+        Keyin(@"organization-civil\peltelin\mdlapps", "");
+        // An add-in is loaded once a process, so the one installed elsewhere runs in a domain of its own.
+        AppDomain.CreateDomain("apps", null, AppDomain.CurrentDomain.SetupInformation).DoCallBack(() => Keyin("apps", "apps"));
+        }
+
+    /// <summary> Loads the add-in installed in apps, types the key-in, reads and closes the box it shows. </summary>
+    static void Keyin(string apps, string versionFolder)
+        {
         string config = Path.Combine(Path.GetTempPath(), "vp" + Guid.NewGuid().ToString("n"));
-        string apps = Path.Combine(config, @"organization-civil\peltelin\mdlapps");
+        apps = Path.Combine(config, apps);
         string dll = Path.Combine(apps, "VersionPopup.dll");
         Directory.CreateDirectory(apps);
         File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "VersionPopup.dll"), dll);
-        File.WriteAllText(Path.Combine(config, "version.txt"), "Version 1.2.3");
+        File.WriteAllText(Path.Combine(config, versionFolder, "version.txt"), "Version 1.2.3");
         string shown = null;
         Timer timer = new Timer { Interval = 200 };
         timer.Tick += (sender, e) =>
@@ -32,7 +39,7 @@ public class KeyinTests
         timer.Stop();
         Assert.Equal("Version 1.2.3", shown);
 
-        File.Delete(Path.Combine(config, "version.txt"));
+        File.Delete(Path.Combine(config, versionFolder, "version.txt"));
         Console.SetIn(new StringReader("VersionPopup Dialog\n"));
         Assert.Throws<FileNotFoundException>(() => AddIn.Main(new[] { dll }));
         }
